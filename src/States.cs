@@ -1,0 +1,7 @@
+public enum States
+{
+    patrol,
+    hunt,
+    attack,
+    die,
+}
