@@ -25,6 +25,7 @@ public class EnemyChase : MonoBehaviour
     [SerializeField] float SetRetreatTime;
     float retreatTime;
     float currentStartRetreat;
+    Vector3 retreatPoint;
     [SerializeField] float retreatcounter;
     // Start is called before the first frame update
     void Start()
@@ -46,11 +47,13 @@ public class EnemyChase : MonoBehaviour
     void Update()
     {
         float Distpl = Vector3.Distance(player.transform.position, transform.position);
-        // Random.Range with int bounds excludes the upper bound, so this comparison with
-        // retreatChanceBound never holds.
-        if (Random.Range(0, retreatChanceBound) == retreatChanceBound && curState != State.Retreat && retreatcounter > 0)
+        // One chance in retreatChanceBound each frame; the retreat point is drawn once and the agent
+        // is sent there.
+        if (Random.Range(0, retreatChanceBound) == 0 && curState != State.Retreat && retreatcounter > 0)
         {
             curState = State.Retreat;
+            retreatPoint = retreatPoints[Random.Range(0, retreatPoints.Count)];
+            NavAgent.SetDestination(retreatPoint);
         }
         switch(curState) 
         {
@@ -67,9 +70,7 @@ public class EnemyChase : MonoBehaviour
                 }
                 break;
             case State.Retreat:
-                // A new random retreat point is picked every frame, so the distance check compares
-                // against a different point each time.
-                if (Vector3.Distance(transform.position, retreatPoints[Random.Range(0, retreatPoints.Count)]) <= 1.0f)
+                if (Vector3.Distance(transform.position, retreatPoint) <= 1.0f)
                 {
                     // The wait only counts down while standing within 1 unit of the chosen point.
                     if(retreatTime <= 0)

@@ -87,8 +87,8 @@ public class EnemyGuardGoal : MonoBehaviour
     bool Seenplayer()
     {
         RaycastHit hit;
-        // Casts along world forward, not the enemy's facing, with no length limit.
-        if (Physics.Raycast(transform.position, Vector3.forward, out hit))
+        // Casts along the enemy's facing, with no length limit.
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
         {
             if (hit.collider.GetComponent<Player>() != null)
             {

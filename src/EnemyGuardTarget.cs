@@ -95,8 +95,8 @@ public class EnemyGuardTarget : MonoBehaviour
     bool Seenplayer()
     {
         RaycastHit hit;
-        // Ray goes along world forward with unlimited range, ignoring which way the enemy faces.
-        if (Physics.Raycast(transform.position, Vector3.forward, out hit))
+        // Ray goes along the enemy's facing with unlimited range.
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
         {
             if (hit.collider.GetComponent<Player>() != null)
             {

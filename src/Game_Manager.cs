@@ -80,9 +80,10 @@ public class Game_Manager : MonoBehaviour
         {
             cells = mazeInstance.activeCells;
 
-            
-            // The navmesh is built only after all maze walls exist, before agents are spawned on
-            // it.
+            mazeInstance.GenerateRooms(RoomNum);
+
+            // The navmesh is built only after all maze walls and rooms exist, before agents are
+            // spawned on it.
             surface.BuildNavMesh();
 
             SpawnGoal();

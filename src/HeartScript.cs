@@ -4,11 +4,11 @@ public class HeartScript : MonoBehaviour
 {
     float modifier = 1f;
     /// <summary>
-    /// These stay at zero as nothing sets them, so rotation and scaling amounts are zero.
+    /// Set in the inspector; the heart turns by transformSpeed degrees each frame.
     /// </summary>
-    float transformSpeed;
-    float maxtransform;
-    float mintransform;
+    [SerializeField] float transformSpeed;
+    [SerializeField] float maxtransform;
+    [SerializeField] float mintransform;
     // Start is called before the first frame update
     void Start()
     {
