@@ -42,7 +42,7 @@ namespace UnityEngine
 
         internal static void DestroyPending()
         {
-            foreach (var obj in doomed.ToArray())
+            foreach (var obj in doomed)
             {
                 if (obj.destroyed) continue;
                 if (obj is GameObject gameObject)

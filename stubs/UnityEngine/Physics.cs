@@ -94,14 +94,14 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo);
 
         /// <summary>
-        /// The nearest collider that the ray enters within maxDistance; triggers, and a collider that
-        /// holds the ray's start, are not hit.
+        /// The nearest collider that the ray enters within maxDistance, triggers too, as Unity's
+        /// default; a collider that holds the ray's start is not hit.
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
             var ray = new Ray(origin, direction);
             hitInfo = default;
-            foreach (var collider in Colliders().Where(c => !c.isTrigger))
+            foreach (var collider in Colliders())
             {
                 var (min, max) = collider.Bounds();
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
