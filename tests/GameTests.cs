@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,14 +10,15 @@ public class GameTests
     [Fact]
     public void MenuStartsTheMazeAndExitEndsTheProgram()
     {
-        Program.Start();
-        bool quit = false;
-        System.Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        Program.Play("Exit");
-        Application.quitting -= onQuit;
-        Assert.True(quit);
-        Assert.StartsWith("frame", Program.Play("StartGame"));
+        var (screen, output) = (new StringWriter(), Console.Out);
+        Console.SetIn(new StringReader("Exit\nStartGame\n"));
+        Console.SetOut(screen);
+        Program.Main();
+        Console.SetOut(output);
+        Assert.Single(screen.ToString().Trim().Split('\n'));
+        Assert.Equal("MainMenu", Scenes.Active);
+
+        Program.Play("StartGame");
         Assert.Equal("MazeScene", Scenes.Active);
     }
 
@@ -37,7 +40,7 @@ public class GameTests
     [Fact]
     public void RoundGrowsTheWholeMazeThenPlacesGoalItemAndEnemies()
     {
-        Random.InitState(1);
+        UnityEngine.Random.InitState(1);
         Program.Start();
         Program.Play("StartGame");
         Program.Play("");
@@ -68,7 +71,7 @@ public class GameTests
     [Fact]
     public void PlayerMovesFacesTheMouseAndSquishesOnlyInPlay()
     {
-        Random.InitState(2);
+        UnityEngine.Random.InitState(2);
         Program.Start();
         Program.Play("StartGame");
         Program.Play("");
