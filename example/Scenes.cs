@@ -20,12 +20,13 @@ public static class Scenes
 
     public static void Register()
     {
-        SceneManager.Register(("MainMenu", Menu<MainMenu>), ("MazeScene", MazeScene), ("GameOver", Menu<GameOverScript>));
+        SceneManager.Register(("MainMenu", () => Menu<MainMenu>("MainMenu")), ("MazeScene", MazeScene),
+            ("GameOver", () => Menu<GameOverScript>("GameOver")));
     }
 
-    static void Menu<T>() where T : MonoBehaviour, new()
+    static void Menu<T>(string scene) where T : MonoBehaviour, new()
     {
-        Active = typeof(T) == typeof(MainMenu) ? "MainMenu" : "GameOver";
+        Active = scene;
         Buttons.Clear();
         Buttons.Add(new GameObject(Active).AddComponent<T>());
     }
