@@ -67,8 +67,8 @@ public class Maze_Generator : MonoBehaviour
     }
     private void DoFirstGenSteps(List<MazeCell> activeCells)
     {
-        activeCells.Add(cells[0, 10]);
-        Destroywall(Maze_Directions.East, cells[19, 10]);
+        activeCells.Add(cells[0, size.z / 2]);
+        Destroywall(Maze_Directions.East, cells[size.x - 1, size.z / 2]);
 
     }
     private void DoSecondGenSteps(List<MazeCell> activeCells)
@@ -264,9 +264,10 @@ public class Maze_Generator : MonoBehaviour
             pos = IntVector2.RandomIntVector2(new IntVector2(0, 0), size);
             Room room = CreateSupplyRoom(pos);
             Posisvalid = true;
-           if (!RoomInCoords(SupplyRoom.size, pos) && !RoomNotOverlapping(pos,room))
+           if (!RoomInCoords(SupplyRoom.size, pos) || !RoomNotOverlapping(pos,room))
             {
-                Destroy(room);
+                Rooms.Remove(room);
+                Destroy(room.gameObject);
                 Posisvalid = false;
             }
            
@@ -286,7 +287,7 @@ public class Maze_Generator : MonoBehaviour
     }
     private bool RoomInCoords(IntVector2 RoomSize,IntVector2 Coords)
     {
-        if(IntVector2.LessThanOrEqaulto(new IntVector2(2,2)+Coords,size))
+        if(IntVector2.LessThanOrEqaulto(RoomSize+Coords,size))
         {
             return true;
         }
@@ -299,16 +300,18 @@ public class Maze_Generator : MonoBehaviour
         {
             foreach(Room i in Rooms)
             {
+                if (i == curRoom)
+                    continue;
                 foreach(var j in i.Cells)
                 {
-                    if (cell.transform.position != j.transform.position)
+                    if (cell.transform.position == j.transform.position)
                     {
-                        return true;
+                        return false;
                     }
                 }
             }
         }
-        return false;
+        return true;
     }
     private bool CheckPos(IntVector2 Position)
     {

@@ -66,6 +66,20 @@ public class GameTests
         Assert.Equal(3, enemies.Length);
         for (int i = 0; i < 3; i++) Assert.True(enemies[i].transform.position == gm.spawnPoints[i].position);
         Assert.Equal("0", Scenes.Score.text);
+
+        var small = UnityEngine.Object.Instantiate(Round.Field<Maze_Generator>(gm, "mazePrefab"));
+        small.size = new IntVector2(5, 5);
+        small.makeGrid(small.size);
+        for (var steps = small.Generate(); steps.MoveNext();) { }
+        Assert.Equal(25, small.activeCells.Distinct().Count());
+        UnityEngine.Random.InitState(14);
+        small.GenerateRooms(2);
+        Program.Play("");
+        Assert.True(small.GetCell(new IntVector2(4, 2)).cellWalls[(int)Maze_Directions.East] == null);
+        Assert.Equal(2, small.Rooms.Count);
+        Assert.All(small.Rooms, room => Assert.True(IntVector2.LessThanOrEqaulto(room.coordinates + room.size, small.size)));
+        Assert.Equal(10, small.Rooms.SelectMany(room => room.Cells).Select(cell => cell.transform.position).Distinct().Count());
+        Assert.Equal(10, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.GetComponent<RoomCell>() != null && g.GetComponentInParent<Maze_Generator>() == small));
     }
 
     [Fact]
