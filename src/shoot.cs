@@ -95,7 +95,7 @@ public class shoot : MonoBehaviour
             }
            
             Debug.Log("shooting");
-            CurAmmo -=3;
+            CurAmmo = 0;
         }
         
         else 

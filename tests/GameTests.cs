@@ -135,6 +135,7 @@ public class GameTests
         Assert.Equal(3, gun.CurAmmo);
         Assert.Equal(Color.yellow, gun.bullets[2].GetComponentInChildren<Light>().color);
         Program.Play("150");
+        Program.Play("Mouse0");
         Program.Play("Mouse1");
         Assert.Equal((0, 3), (gun.CurAmmo, Bullets()));
         Program.Play("Mouse0");
