@@ -12,6 +12,7 @@ public class TestPathfinder : MonoBehaviour
     void Start()
     {
         agent = GetComponent<NavMeshAgent>();
+        agent.SetDestination(TargetPos);
     }
 
     // Update is called once per frame

@@ -87,7 +87,7 @@ public class RuleTests
         walker.AddComponent<NavMeshAgent>();
         var finder = walker.AddComponent<TestPathfinder>();
         finder.bounds = new IntVector2(6, 4);
-        walker.transform.position = finder.TargetPos;
+        walker.transform.position = new Vector3(2, 0, 1);
         var targets = new HashSet<Vector3>();
         for (int frame = 0; frame < 2000; frame++)
         {
