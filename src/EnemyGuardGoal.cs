@@ -67,9 +67,8 @@ public class EnemyGuardGoal : MonoBehaviour
                 {
                     NavAgent.SetDestination(curgoal.transform.position);
                 }
-                // Exact Vector3 equality, so the agent must sit precisely on the goal position to
-                // go back to Defend.
-                if(transform.position == curgoal.transform.position)
+                // Back to Defend once the agent is within half a unit of the goal in x and z.
+                if(StateHandler.nearTarget(NavAgent, curgoal.transform.position))
                 {
                     curState = State.Defend;
                 }

@@ -49,9 +49,8 @@ public class EnemyGuardTarget : MonoBehaviour
                 {
                     NavAgent.SetDestination(curTarget.transform.position);
                 }
-                // Exact position equality; the agent must land precisely on the target to return
-                // to Defend.
-                if(transform.position == curTarget.transform.position)
+                // Back to Defend once the agent is within half a unit of the target in x and z.
+                if(StateHandler.nearTarget(NavAgent, curTarget.transform.position))
                 {
                     curState = State.Defend;
                 }
