@@ -8,6 +8,7 @@ public class Player : MonoBehaviour
     Camera cam;
     [Header("controls Variables")]
     [SerializeField] float speed;
+    float walkSpeed;
     public bool isCarrying;
     public float offset;
     public bool canShrink = true;
@@ -18,6 +19,7 @@ public class Player : MonoBehaviour
     void Start()
     { col = GetComponent<Collider>();
         rb = GetComponent<Rigidbody>();
+        walkSpeed = speed;
        cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
        
     }
@@ -77,7 +79,7 @@ public class Player : MonoBehaviour
             col.enabled = true;
             canShoot = true;
             canRotate = true;
-            speed = 3;
+            speed = walkSpeed;
         }
     }
 }
