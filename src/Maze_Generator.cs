@@ -35,10 +35,7 @@ public class Maze_Generator : MonoBehaviour
            
             
         }
-        {
-            DoFirstGenSteps(activeCells);
-
-        }
+        BeginGeneration(activeCells);
     }
     public MazeCell GetCell(IntVector2 coordinates)
     {
@@ -57,25 +54,24 @@ public class Maze_Generator : MonoBehaviour
     {
         WaitForSeconds delay = new WaitForSeconds(generationStepDelay);
 
-        while (!AllCellsInactivecells(activeCells, cells))
+        while (!AllCellsInActiveCells(activeCells, cells))
         {
             yield return delay;
-            DoSecondGenSteps(activeCells);
+            DoGenerationStep(activeCells);
           
         }
 
     }
-    private void DoFirstGenSteps(List<MazeCell> activeCells)
+    private void BeginGeneration(List<MazeCell> activeCells)
     {
         activeCells.Add(cells[0, size.z / 2]);
         Destroywall(Maze_Directions.East, cells[size.x - 1, size.z / 2]);
 
     }
-    private void DoSecondGenSteps(List<MazeCell> activeCells)
+    private void DoGenerationStep(List<MazeCell> activeCells)
     {
 
-        int listcells = activeCells.Count-1;
-        MazeCell currentCell = activeCells[listcells];
+        MazeCell currentCell = activeCells[activeCells.Count - 1];
         Maze_Directions direction = currentCell.RandominitializedDirection;
 
         
@@ -97,7 +93,6 @@ public class Maze_Generator : MonoBehaviour
 
         else
         {
-            int score = currentCell.initializedEdgeCount;
             // Random.Range with ints excludes the upper bound, so the loop opens with probability
             // (LoopChance - LoopChanceMod - 1) / LoopChance; for example 10, 3 gives 6 in 10.
             int loopchance = Random.Range(0, LoopChance);
@@ -108,9 +103,9 @@ public class Maze_Generator : MonoBehaviour
             }
             for (int i = 0; i < activeCells.Count; i++)
             {
-                if (NeighbourNotInactiveCells(activeCells, activeCells[i]) != null)
+                if (CellWithNeighbourNotInActiveCells(activeCells, activeCells[i]) != null)
                 {
-                    activeCells.Add(NeighbourNotInactiveCells(activeCells, activeCells[i]));
+                    activeCells.Add(CellWithNeighbourNotInActiveCells(activeCells, activeCells[i]));
                  
                     break;
                 }
@@ -136,28 +131,25 @@ public class Maze_Generator : MonoBehaviour
     }
     private MazeCell CreateCell(IntVector2 coordinates)
     {
-        MazeCell newcell = Instantiate(cellPrefab) as MazeCell;
+        MazeCell newcell = Instantiate(cellPrefab);
         cells[coordinates.x, coordinates.z] = newcell;
         newcell.coordinates = coordinates;
         newcell.name = "Maze Cell " + coordinates.x + ", " + coordinates.z;
         newcell.transform.parent = transform;
         newcell.transform.localPosition = new Vector3(coordinates.x - size.x * 0.5f + 0.5f, 0f, coordinates.z - size.z * 0.5f + 0.5f);
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Maze_Direction.Count; i++)
         {
-            {
-                newcell.cellWalls[i] = CreateWall(newcell, null, (Maze_Directions)i);
-            }
-
+            newcell.cellWalls[i] = CreateWall(newcell, null, (Maze_Directions)i);
         }
         return newcell;
 
     }
 
-    private MazeCell NeighbourNotInactiveCells(List<MazeCell> activeCells, MazeCell cell)
+    private MazeCell CellWithNeighbourNotInActiveCells(List<MazeCell> activeCells, MazeCell cell)
     {
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Maze_Direction.Count; i++)
         {
             IntVector2 coordinates = cell.coordinates + Maze_Direction.ToIntVector2((Maze_Directions)i);
             if (ContainsCoordinates(coordinates))
@@ -203,7 +195,7 @@ public class Maze_Generator : MonoBehaviour
     private void Destroywall(Maze_Directions direction, MazeCell cell)
     {
         
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Maze_Direction.Count; i++)
         {
             if (cell.cellWalls[i].direction == direction)
             {
@@ -212,17 +204,16 @@ public class Maze_Generator : MonoBehaviour
             }
         }
     }
-    private bool AllCellsInactivecells(List<MazeCell> activecells,MazeCell[,] cells)
+    private bool AllCellsInActiveCells(List<MazeCell> activeCells,MazeCell[,] cells)
     {
         int enabledcells = cells.Length;
-        var loopedCells = cells;
-        int ubRow = loopedCells.GetUpperBound(0);
+        int ubRow = cells.GetUpperBound(0);
         int ubCol = cells.GetUpperBound(1);
-        for (int i = loopedCells.GetLowerBound(0); i <= ubRow; i++)
+        for (int i = cells.GetLowerBound(0); i <= ubRow; i++)
         {
-            for (int j = loopedCells.GetLowerBound(1); j <= ubCol; j++)
+            for (int j = cells.GetLowerBound(1); j <= ubCol; j++)
             {
-                MazeCell curCell = loopedCells[i, j];
+                MazeCell curCell = cells[i, j];
                 for (int k = 0; k < activeCells.Count; k++)
                 {
                     if (curCell == activeCells[k])
@@ -258,17 +249,17 @@ public class Maze_Generator : MonoBehaviour
     private void SpawnSupplyRooms()
     {
         IntVector2 pos = new IntVector2(0,0);
-        bool Posisvalid = false;
-        while (!Posisvalid)
+        bool posIsValid = false;
+        while (!posIsValid)
         {
             pos = IntVector2.RandomIntVector2(new IntVector2(0, 0), size);
             Room room = CreateSupplyRoom(pos);
-            Posisvalid = true;
+            posIsValid = true;
            if (!RoomInCoords(SupplyRoom.size, pos) || !RoomNotOverlapping(pos,room))
             {
                 Rooms.Remove(room);
                 Destroy(room.gameObject);
-                Posisvalid = false;
+                posIsValid = false;
             }
            
         }
@@ -298,13 +289,13 @@ public class Maze_Generator : MonoBehaviour
     {
         foreach (var cell in curRoom.Cells)
         {
-            foreach(Room i in Rooms)
+            foreach(Room otherRoom in Rooms)
             {
-                if (i == curRoom)
+                if (otherRoom == curRoom)
                     continue;
-                foreach(var j in i.Cells)
+                foreach(var otherCell in otherRoom.Cells)
                 {
-                    if (cell.transform.position == j.transform.position)
+                    if (cell.transform.position == otherCell.transform.position)
                     {
                         return false;
                     }
