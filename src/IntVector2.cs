@@ -32,7 +32,7 @@ public struct IntVector2
     /// <summary>
     /// True only when both x and z of a are at most those of b.
     /// </summary>
-    public static bool LessThanOrEqaulto(IntVector2 a, IntVector2 b)
+    public static bool LessThanOrEqualTo(IntVector2 a, IntVector2 b)
     {
         int NumofCorrectvariables = 0;
         if (a.x <= b.x)

@@ -5,7 +5,7 @@ public class MazeCell : MonoBehaviour
 {
     public IntVector2 coordinates;
 
-    public MazeWall[] cellWalls = new MazeWall[4];
+    public MazeWall[] cellWalls = new MazeWall[Maze_Direction.Count];
 
     /// <summary>
     /// Indexed by direction value; slot order must match Maze_Directions.

@@ -278,7 +278,7 @@ public class Maze_Generator : MonoBehaviour
     }
     private bool RoomInCoords(IntVector2 RoomSize,IntVector2 Coords)
     {
-        if(IntVector2.LessThanOrEqaulto(RoomSize+Coords,size))
+        if(IntVector2.LessThanOrEqualTo(RoomSize+Coords,size))
         {
             return true;
         }

@@ -77,7 +77,7 @@ public class GameTests
         Program.Play("");
         Assert.True(small.GetCell(new IntVector2(4, 2)).cellWalls[(int)Maze_Directions.East] == null);
         Assert.Equal(2, small.Rooms.Count);
-        Assert.All(small.Rooms, room => Assert.True(IntVector2.LessThanOrEqaulto(room.coordinates + room.size, small.size)));
+        Assert.All(small.Rooms, room => Assert.True(IntVector2.LessThanOrEqualTo(room.coordinates + room.size, small.size)));
         Assert.Equal(10, small.Rooms.SelectMany(room => room.Cells).Select(cell => cell.transform.position).Distinct().Count());
         Assert.Equal(10, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.GetComponent<RoomCell>() != null && g.GetComponentInParent<Maze_Generator>() == small));
     }

@@ -16,9 +16,9 @@ public class RuleTests
         var half = new IntVector2(7, -7) / 2;
         Assert.Equal((4, 3), (sum.x, sum.z));
         Assert.Equal((3, -3), (half.x, half.z));
-        Assert.True(IntVector2.LessThanOrEqaulto(new IntVector2(2, 3), new IntVector2(2, 3)));
-        Assert.False(IntVector2.LessThanOrEqaulto(new IntVector2(3, 2), new IntVector2(2, 3)));
-        Assert.False(IntVector2.LessThanOrEqaulto(new IntVector2(2, 4), new IntVector2(2, 3)));
+        Assert.True(IntVector2.LessThanOrEqualTo(new IntVector2(2, 3), new IntVector2(2, 3)));
+        Assert.False(IntVector2.LessThanOrEqualTo(new IntVector2(3, 2), new IntVector2(2, 3)));
+        Assert.False(IntVector2.LessThanOrEqualTo(new IntVector2(2, 4), new IntVector2(2, 3)));
     }
 
     [Fact]
