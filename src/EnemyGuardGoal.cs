@@ -19,7 +19,7 @@ public class EnemyGuardGoal : MonoBehaviour
         NavAgent = GetComponent<NavMeshAgent>();
         curgoal = GameObject.FindGameObjectWithTag("Goal");
         curState = State.Track;
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        player = GameObject.FindGameObjectWithTag("Player").transform;
     }
 
     // Update is called once per frame
@@ -80,7 +80,7 @@ public class EnemyGuardGoal : MonoBehaviour
 
     private void LateUpdate()
     {
-        transform.LookAt(player.transform.position);
+        transform.LookAt(player.position);
     }
 
     bool Seenplayer()

@@ -19,7 +19,7 @@ public class EnemyGuardTarget : MonoBehaviour
         // Uses the object tagged Target; one must exist when this enemy starts.
         curTarget = GameObject.FindGameObjectWithTag("Target");
         curState = State.Track;
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        player = GameObject.FindGameObjectWithTag("Player").transform;
     }
 
     // Update is called once per frame
@@ -69,7 +69,7 @@ public class EnemyGuardTarget : MonoBehaviour
                 }
                 // When the target sits at the player's exact position, the player is treated as
                 // carrying it and is attacked.
-                if(curTarget.transform.position == player.transform.position)
+                if(curTarget.transform.position == player.position)
                 {
                     curState = State.Attack;
                 }
@@ -88,7 +88,7 @@ public class EnemyGuardTarget : MonoBehaviour
 
     private void LateUpdate()
     {
-        transform.LookAt(player.transform.position);
+        transform.LookAt(player.position);
     }
 
     bool Seenplayer()

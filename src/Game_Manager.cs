@@ -154,7 +154,7 @@ public class Game_Manager : MonoBehaviour
         // Enemy i uses spawn point i, so spawnPoints needs at least as many entries as enemies.
         for (int i = 0; i < enemies.Length; i++)
         {
-            Instantiate(enemies[i], spawnPoints[i].transform.position, spawnPoints[i].transform.rotation);
+            Instantiate(enemies[i], spawnPoints[i].position, spawnPoints[i].rotation);
         }
     }
 

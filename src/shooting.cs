@@ -49,7 +49,7 @@ public class Shooting : MonoBehaviour
 
         RaycastHit hit;
         // Only fires when a ray from shotPoint hits a Player within attackRange.
-        if (Physics.Raycast(shotPoint.transform.position, transform.forward, out hit, attackRange))
+        if (Physics.Raycast(shotPoint.position, transform.forward, out hit, attackRange))
         {
             if (hit.collider.GetComponent<Player>() != null)
             {
