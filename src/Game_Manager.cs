@@ -163,14 +163,14 @@ public class Game_Manager : MonoBehaviour
         TargetCell = Random.Range(0, cells.Count);
         Instantiate(GoalPrefab, cells[TargetCell].transform.position, cells[TargetCell].transform.rotation);
 
-        int respawn;
+        int itemCell;
         // Needs two or more cells, otherwise this loop never ends.
         do
         {
-            respawn = Random.Range(0, cells.Count);
-        } while (respawn == TargetCell);
+            itemCell = Random.Range(0, cells.Count);
+        } while (itemCell == TargetCell);
 
         // The carried item spawns on a cell different from the goal cell.
-        Instantiate(TargetPrefab, cells[respawn].transform.position, cells[respawn].transform.rotation);
+        Instantiate(TargetPrefab, cells[itemCell].transform.position, cells[itemCell].transform.rotation);
     }
 }

@@ -32,7 +32,7 @@ public class ObjectPool : MonoBehaviour
             poolsDictionary.Add(pool.name, objpool);
         }
     }
-    public GameObject SpawnFromPool(string name , Vector3 position, Quaternion rotaion)
+    public GameObject SpawnFromPool(string name , Vector3 position, Quaternion rotation)
     {
         if (!poolsDictionary.ContainsKey(name))
         {
@@ -42,7 +42,7 @@ public class ObjectPool : MonoBehaviour
         GameObject obj = poolsDictionary[name].Dequeue();
         obj.SetActive(true);
         obj.transform.position = position;
-        obj.transform.rotation = rotaion;
+        obj.transform.rotation = rotation;
         poolsDictionary[name].Enqueue(obj);
         return obj;
     }

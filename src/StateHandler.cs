@@ -15,11 +15,11 @@ public static class StateHandler
     public static bool nearTarget(NavMeshAgent agent, Vector3 Target)
     {
         // Only x and z are tested; height is ignored.
-        float distancex = agent.transform.position.x;
-        float distancez = agent.transform.position.z;
+        float agentX = agent.transform.position.x;
+        float agentZ = agent.transform.position.z;
 
         // Inside a 1 by 1 square centred on the target, edges included.
-        if ((distancex >= Target.x - .5f && distancex <= Target.x + .5f) && (distancez >= Target.z - .5f && distancez <= Target.z + .5f))
+        if ((agentX >= Target.x - .5f && agentX <= Target.x + .5f) && (agentZ >= Target.z - .5f && agentZ <= Target.z + .5f))
         {
             return true;
         }
