@@ -63,15 +63,11 @@ public class Player : MonoBehaviour
     {
         if (Input.GetKey(KeyCode.LeftShift))
         {
-            {
-                rb.useGravity = false;
-                col.enabled = false;
-                canShoot = false;
-                canRotate = false;
-                speed = 0;
-            }
-
-
+            rb.useGravity = false;
+            col.enabled = false;
+            canShoot = false;
+            canRotate = false;
+            speed = 0;
         }
         else
         {

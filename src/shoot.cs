@@ -89,7 +89,7 @@ public class shoot : MonoBehaviour
         }
         else if (Input.GetKeyDown(KeyCode.Mouse1) && plScript.isCarrying==false)
         {
-            for (int i = 0; i < (CurAmmo); i++)
+            for (int i = 0; i < CurAmmo; i++)
             {
                 Instantiate(bulletprefab, ShotPoint.position, this.transform.rotation);
             }
