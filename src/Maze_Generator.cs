@@ -206,7 +206,7 @@ public class Maze_Generator : MonoBehaviour
     }
     private bool AllCellsInActiveCells(List<MazeCell> activeCells,MazeCell[,] cells)
     {
-        int enabledcells = cells.Length;
+        int cellsNotActive = cells.Length;
         int ubRow = cells.GetUpperBound(0);
         int ubCol = cells.GetUpperBound(1);
         for (int i = cells.GetLowerBound(0); i <= ubRow; i++)
@@ -218,7 +218,7 @@ public class Maze_Generator : MonoBehaviour
                 {
                     if (curCell == activeCells[k])
                     {
-                        enabledcells -= 1;
+                        cellsNotActive -= 1;
                         break;
                     }
 
@@ -227,7 +227,7 @@ public class Maze_Generator : MonoBehaviour
             }
             
         }
-        if(enabledcells == 0)
+        if(cellsNotActive == 0)
         {
             return true;
         }
